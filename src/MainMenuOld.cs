@@ -129,7 +129,6 @@ public class MainMenuOld : MonoBehaviour
 			if (GUI.Button(new Rect((float)Screen.width * 0.84f, (float)Screen.height * 0.76f, (float)Screen.width * 0.13f, (float)Screen.width * 0.13f), string.Empty, guiSkin.customStyles[1]))
 			{
 				GetComponent<AudioSource>().PlayOneShot(clicksound);
-				Application.LoadLevel("levelselection");
 				StartCoroutine(showLoading());
 			}
 			// Only one of the two music buttons is drawn per frame, in the same rect, so it acts
@@ -250,9 +249,11 @@ public class MainMenuOld : MonoBehaviour
 	{
 		Handheld.SetActivityIndicatorStyle(AndroidActivityIndicatorStyle.Large);
 		Handheld.StartActivityIndicator();
-		// The activity indicator stays up for three seconds.
+		// The activity indicator stays up for three seconds. Level selection loads after that, since
+		// loading it destroys this object and would end the coroutine first.
 		yield return new WaitForSeconds(3f);
 		Handheld.StopActivityIndicator();
+		Application.LoadLevel("levelselection");
 	}
 
 	public void Main()

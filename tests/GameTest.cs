@@ -1,0 +1,30 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts the game from the example's start, with the given settings saved before it.
+public abstract class GameTest
+{
+	protected static readonly string Prefs = Path.Combine(Path.GetTempPath(), "game-tests-prefs.txt");
+
+	protected static void Start(params string[] saved)
+	{
+		File.WriteAllLines(Prefs, saved);
+		Host.Start(Prefs);
+	}
+
+	protected static string Saved => File.ReadAllText(Prefs);
+
+	protected static string ToLevelSelection(params string[] saved)
+	{
+		Start(saved);
+		Host.Do("wait 11");
+		Host.Do("click 1150 620");
+		return Host.Do("wait 3.1");
+	}
+
+	protected static int Count(string text, string part) => text.Split('\n').Count(l => l.Contains(part));
+}
