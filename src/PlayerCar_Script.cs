@@ -163,6 +163,8 @@ public class PlayerCar_Script : MonoBehaviour
 		// second.
 		time += Time.deltaTime;
 
+		CurrentSpeed = (int)GetComponent<Rigidbody>().velocity.magnitude;
+
 		if (Input.GetKeyUp(KeyCode.Escape) && !isPause && !gameOver && !gameWin)
 
 		{

@@ -65,10 +65,6 @@ namespace UnityEngine
 			}
 			foreach (var b in Behaviours().ToList())
 				Call(b, "Update");
-			if (click is Vector2 at)
-				GuiPass(at);
-			click = null;
-			GuiPass(null);
 			foreach (var i in Invokes.Where(i => i.due <= Time.time).ToList())
 			{
 				Invokes.Remove(i);
@@ -80,6 +76,12 @@ namespace UnityEngine
 				routines.Remove(r);
 				Step(r);
 			}
+			// The engine sends OnGUI a pass for the click, if any, then a layout pass and the repaint.
+			if (click is Vector2 at)
+				GuiPass(at);
+			click = null;
+			GuiPass(null);
+			GuiPass(null);
 			foreach (var d in destroys.Where(d => d.due <= Time.time).ToList())
 			{
 				destroys.Remove(d);

@@ -26,5 +26,18 @@ public abstract class GameTest
 		return Host.Do("wait 3.1");
 	}
 
+	static readonly string[] levelButtons = { "150 460", "300 460", "460 460", "150 620", "300 620", "460 620" };
+
+	// Picks the level in level selection and runs the level's first frame.
+	protected static string ToLevel(int level, int highest = 6, params string[] saved)
+	{
+		ToLevelSelection(saved.Append("int\tHighestLevelAchieved\t" + highest).ToArray());
+		Host.Do("click " + levelButtons[level - 1]);
+		for (int frame = 0; frame < 300 && Engine.SceneName != "level"; frame++)
+			Engine.Frame();
+		Engine.Frame();
+		return Host.Report();
+	}
+
 	protected static int Count(string text, string part) => text.Split('\n').Count(l => l.Contains(part));
 }
