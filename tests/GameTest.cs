@@ -18,10 +18,16 @@ public abstract class GameTest
 
 	protected static string Saved => File.ReadAllText(Prefs);
 
-	protected static string ToLevelSelection(params string[] saved)
+	// Starts the game and waits out the loading screen.
+	protected static string ToMainMenu(params string[] saved)
 	{
 		Start(saved);
-		Host.Do("wait 11");
+		return Host.Do("wait 11");
+	}
+
+	protected static string ToLevelSelection(params string[] saved)
+	{
+		ToMainMenu(saved);
 		Host.Do("click 1150 620");
 		return Host.Do("wait 3.1");
 	}

@@ -16,8 +16,7 @@ public class MainMenuTests : GameTest
 	[Fact]
 	public void MenuShowsSavedFoodAndPlayOpensLevelSelectionAfterTheIndicator()
 	{
-		Start("int\tPizza\t3", "int\tDonut\t4", "int\tIceCream\t5");
-		var menu = Host.Do("wait 11");
+		var menu = ToMainMenu("int\tPizza\t3", "int\tDonut\t4", "int\tIceCream\t5");
 		Assert.Contains("(128,44 128x72) \"3\"", menu);
 		Assert.Contains("(128,122 128x72) \"4\"", menu);
 		Assert.Contains("(128,202 1280x1280) \"5\"", menu);
@@ -31,8 +30,7 @@ public class MainMenuTests : GameTest
 	[Fact]
 	public void MusicButtonSwitchesSavesAndPlaysOrStops()
 	{
-		Start("string\tMusicOn\tmaybe");
-		Assert.Contains("MainMenu: AudioSource.Play", Host.Do("wait 11"));
+		Assert.Contains("MainMenu: AudioSource.Play", ToMainMenu("string\tMusicOn\tmaybe"));
 		Assert.Contains("string\tMusicOn\tTrue", Saved);
 		Assert.Contains("string\tTurnControl\taccelometer", Saved);
 		var off = Host.Do("click 440 630");
@@ -46,8 +44,7 @@ public class MainMenuTests : GameTest
 	[Fact]
 	public void ControlsScreenSavesTheChoiceAndGoesBack()
 	{
-		Start();
-		Host.Do("wait 11");
+		ToMainMenu();
 		Assert.Contains("\"controlTiltSelected\"", Host.Do("click 100 600"));
 		Assert.Contains("\"controlSimpleSelected\"", Host.Do("click 300 400"));
 		Assert.Contains("string\tTurnControl\tsteering", Saved);
@@ -59,8 +56,7 @@ public class MainMenuTests : GameTest
 	[Fact]
 	public void HelpOpensFromControlsAndReturnsThere()
 	{
-		Start();
-		Host.Do("wait 11");
+		ToMainMenu();
 		Host.Do("click 100 600");
 		Assert.Contains("\"HelpBG\"", Host.Do("click 1100 670"));
 		Assert.Contains("\"controlTiltSelected\"", Host.Do("click 100 670"));
@@ -69,8 +65,7 @@ public class MainMenuTests : GameTest
 	[Fact]
 	public void MoreGamesOpensTheStoreAndTheRoundButtonOnlyClicks()
 	{
-		Start();
-		Host.Do("wait 11");
+		ToMainMenu();
 		Assert.Contains("Application.OpenURL https://play.google.com/", Host.Do("click 830 630"));
 		var round = Host.Do("click 640 630");
 		Assert.Equal(1, Count(round, "  > "));
@@ -80,8 +75,7 @@ public class MainMenuTests : GameTest
 	[Fact]
 	public void BackKeyOpensTheExitDialogWhereNoReturnsAndYesQuits()
 	{
-		Start();
-		Host.Do("wait 11");
+		ToMainMenu();
 		Assert.Contains("style=custom8", Host.Do("key Escape"));
 		Assert.Contains("style=custom1", Host.Do("click 800 400"));
 		Host.Do("key Escape");
