@@ -33,11 +33,11 @@ public class LevelsScript : MonoBehaviour {
 
 	private float progress;
 	/// <summary>
-	/// Bar geometry is taken from the screen size once, when the component is created. On a
+	/// Bar geometry is taken from the screen size once, when the screen starts. On a
 	/// 1280x720 screen pos is (64, 648) and size is (512, 36).
 	/// </summary>
-	private Vector2 pos = new Vector2(Screen.width*0.05f, Screen.height*0.9f);
-	private Vector2 size = new Vector2 (Screen.width*0.4f, Screen.height*0.05f);
+	private Vector2 pos;
+	private Vector2 size;
 	private bool ProgressTime=false;
 	private int levelNumber;
 	public virtual void Start () {
@@ -53,6 +53,8 @@ public class LevelsScript : MonoBehaviour {
 		// All layout rects are fractions of this cached size.
 		w = Screen.width;
 		h = Screen.height;
+		pos = new Vector2(w*0.05f, h*0.9f);
+		size = new Vector2 (w*0.4f, h*0.05f);
 
 
 

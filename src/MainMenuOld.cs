@@ -56,16 +56,12 @@ public class MainMenuOld : MonoBehaviour
 
 	private AudioClip clicksound;
 
-	public MainMenuOld()
+	public void Start()
 	{
-		// Reads Screen size once, at construction. On 1920x1080 the bar sits at (576, 864) and is
+		// Reads Screen size once, at start. On 1920x1080 the bar sits at (576, 864) and is
 		// 768x54.
 		pos = new Vector2((float)Screen.width * 0.3f, (float)Screen.height * 0.8f);
 		size = new Vector2((float)Screen.width * 0.4f, (float)Screen.height * 0.05f);
-	}
-
-	public void Start()
-	{
 		Status = "loading";
 		// Font scales with the shorter screen side, e.g. 1080 / 22 = 49.
 		guiSkin.customStyles[0].fontSize = Mathf.Min(Screen.width, Screen.height) / 22;

@@ -195,7 +195,7 @@ public class PlayerCar_Script : MonoBehaviour
 
 			guiTime = Time.time - temp;
 
-		if (GUI.Button(new Rect(Screen.width*0.83f, Screen.height*0.01f, Screen.height*0.25f, Screen.height*0.083f),"Pause ",mySkin.customStyles[1]))
+		if (GUI.Button(new Rect(Screen.width*0.83f, Screen.height*0.01f, Screen.height*0.25f, Screen.height*0.083f),"Pause ",mySkin.customStyles[1]) && !isPause && !gameOver && !gameWin)
 
 		{
 			AudioListener.pause = true;

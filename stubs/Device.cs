@@ -13,8 +13,13 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width = 1280;
-		public static int height = 720;
+		// As in the engine, a script's constructor and field initialisers may not read the size.
+		public static int width => Read("width", 1280);
+		public static int height => Read("height", 720);
+
+		static int Read(string name, int value) => Engine.Constructing
+			? throw new InvalidOperationException("get_" + name + " is not allowed to be called from a MonoBehaviour constructor (or instance field initializer), call it in Awake or Start instead.")
+			: value;
 	}
 
 	public static class Time

@@ -17,6 +17,7 @@ namespace UnityEngine
 		public static readonly List<string> Log = new List<string>();
 		public static string PrefsFile = "PlayerPrefs.txt";
 		public static bool Quit;
+		internal static bool Constructing;
 		internal static readonly List<(MonoBehaviour owner, string method, float due)> Invokes = new List<(MonoBehaviour, string, float)>();
 		static readonly List<(MonoBehaviour owner, IEnumerator routine, float due)> routines = new List<(MonoBehaviour, IEnumerator, float)>();
 		static readonly List<(Object obj, float due)> destroys = new List<(Object, float)>();

@@ -62,7 +62,10 @@ namespace UnityEngine
 
 		public Component AddComponent(Type type)
 		{
-			var c = (Component)Activator.CreateInstance(type);
+			Engine.Constructing = typeof(MonoBehaviour).IsAssignableFrom(type);
+			Component c;
+			try { c = (Component)Activator.CreateInstance(type); }
+			finally { Engine.Constructing = false; }
 			c.gameObject = this;
 			c.name = name;
 			components.Add(c);

@@ -38,7 +38,9 @@ public class LevelSelectionTests : GameTest
 	public void PickingALevelShowsTheBarThenLoadsItOnce()
 	{
 		ToLevelSelection("int\tHighestLevelAchieved\t2");
-		Assert.Contains("\"progressBarFull\"", Host.Do("click 300 460"));
+		var loading = Host.Do("click 300 460");
+		Assert.Contains("Texture (64,648 512x36) \"progressBarEmpty\"", loading);
+		Assert.Contains("\"progressBarFull\"", loading);
 		for (int i = 0; i < 222; i++)
 			Engine.Frame();
 		Assert.Equal("levelselection", Engine.SceneName);

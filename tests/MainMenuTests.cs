@@ -7,7 +7,9 @@ public class MainMenuTests : GameTest
 	public void LoadingScreenGivesWayToTheMenuAfterTenSeconds()
 	{
 		Start();
-		Assert.Contains("\"progressBarFull\"", Host.Do("wait 9.9"));
+		var loading = Host.Do("wait 9.9");
+		Assert.Contains("Texture (384,576 512x36) \"progressBarEmpty\"", loading);
+		Assert.Contains("\"progressBarFull\"", loading);
 		var menu = Host.Do("wait 0.2");
 		Assert.DoesNotContain("progressBar", menu);
 		Assert.Contains("Label (128,44 128x72) \"0\" style=custom0", menu);
