@@ -60,8 +60,8 @@ public class MainMenuOld : MonoBehaviour
 	{
 		// Reads Screen size once, at start. On 1920x1080 the bar sits at (576, 864) and is
 		// 768x54.
-		pos = new Vector2((float)Screen.width * 0.3f, (float)Screen.height * 0.8f);
-		size = new Vector2((float)Screen.width * 0.4f, (float)Screen.height * 0.05f);
+		pos = new Vector2(Screen.width * 0.3f, Screen.height * 0.8f);
+		size = new Vector2(Screen.width * 0.4f, Screen.height * 0.05f);
 		Status = "loading";
 		// Font scales with the shorter screen side, e.g. 1080 / 22 = 49.
 		guiSkin.customStyles[0].fontSize = Mathf.Min(Screen.width, Screen.height) / 22;
@@ -99,7 +99,7 @@ public class MainMenuOld : MonoBehaviour
 	{
 		if (Status == "loading")
 		{
-			GUI.DrawTexture(new Rect((float)Screen.width * 0.25f, (float)Screen.height * 0.15f, (float)Screen.width * 0.5f, (float)Screen.height * 0.25f), tittle);
+			GUI.DrawTexture(new Rect(Screen.width * 0.25f, Screen.height * 0.15f, Screen.width * 0.5f, Screen.height * 0.25f), tittle);
 			GUI.DrawTexture(new Rect(pos.x, pos.y, size.x, size.y), progressBarEmpty);
 			// The clamp keeps the filled part from growing past the empty bar once progress
 			// exceeds 1.
@@ -116,13 +116,13 @@ public class MainMenuOld : MonoBehaviour
 		GUI.skin = guiSkin;
 		if (Status == "mainmenu")
 		{
-			GUI.Label(new Rect((float)Screen.width * 0.01f, (float)Screen.height * 0.02f, (float)Screen.height * 0.3f, (float)Screen.height * 0.35f), string.Empty, guiSkin.customStyles[5]);
+			GUI.Label(new Rect(Screen.width * 0.01f, Screen.height * 0.02f, Screen.height * 0.3f, Screen.height * 0.35f), string.Empty, guiSkin.customStyles[5]);
 			// Concatenating with an empty string turns the stored count into text. A missing key
 			// shows 0.
-			GUI.Label(new Rect((float)Screen.width * 0.1f, (float)Screen.height * 0.061f, (float)Screen.width * 0.1f, (float)Screen.height * 0.1f), RuntimeServices.op_Addition(string.Empty, PlayerPrefs.GetInt("Pizza")), guiSkin.customStyles[0]);
-			GUI.Label(new Rect((float)Screen.width * 0.1f, (float)Screen.height * 0.17f, (float)Screen.width * 0.1f, (float)Screen.height * 0.1f), RuntimeServices.op_Addition(string.Empty, PlayerPrefs.GetInt("Donut")), guiSkin.customStyles[0]);
-			GUI.Label(new Rect((float)Screen.width * 0.1f, (float)Screen.height * 0.28f, (float)Screen.width * 1f, (float)Screen.width * 1f), RuntimeServices.op_Addition(string.Empty, PlayerPrefs.GetInt("IceCream")), guiSkin.customStyles[0]);
-			if (GUI.Button(new Rect((float)Screen.width * 0.84f, (float)Screen.height * 0.76f, (float)Screen.width * 0.13f, (float)Screen.width * 0.13f), string.Empty, guiSkin.customStyles[1]))
+			GUI.Label(new Rect(Screen.width * 0.1f, Screen.height * 0.061f, Screen.width * 0.1f, Screen.height * 0.1f), RuntimeServices.op_Addition(string.Empty, PlayerPrefs.GetInt("Pizza")), guiSkin.customStyles[0]);
+			GUI.Label(new Rect(Screen.width * 0.1f, Screen.height * 0.17f, Screen.width * 0.1f, Screen.height * 0.1f), RuntimeServices.op_Addition(string.Empty, PlayerPrefs.GetInt("Donut")), guiSkin.customStyles[0]);
+			GUI.Label(new Rect(Screen.width * 0.1f, Screen.height * 0.28f, Screen.width * 1f, Screen.width * 1f), RuntimeServices.op_Addition(string.Empty, PlayerPrefs.GetInt("IceCream")), guiSkin.customStyles[0]);
+			if (GUI.Button(new Rect(Screen.width * 0.84f, Screen.height * 0.76f, Screen.width * 0.13f, Screen.width * 0.13f), string.Empty, guiSkin.customStyles[1]))
 			{
 				GetComponent<AudioSource>().PlayOneShot(clicksound);
 				StartCoroutine(showLoading());
@@ -131,7 +131,7 @@ public class MainMenuOld : MonoBehaviour
 			// as a toggle.
 			if (PlayerPrefs.GetString("MusicOn") == "True")
 			{
-				if (GUI.Button(new Rect((float)Screen.width * 0.3f, (float)Screen.height * 0.8f, (float)Screen.width * 0.1f, (float)Screen.width * 0.1f), texMusicOn, guiSkin.customStyles[0]))
+				if (GUI.Button(new Rect(Screen.width * 0.3f, Screen.height * 0.8f, Screen.width * 0.1f, Screen.width * 0.1f), texMusicOn, guiSkin.customStyles[0]))
 				{
 					GetComponent<AudioSource>().PlayOneShot(clicksound);
 					PlayerPrefs.SetString("MusicOn", "False");
@@ -139,23 +139,23 @@ public class MainMenuOld : MonoBehaviour
 					GetComponent<AudioSource>().Stop();
 				}
 			}
-			else if (GUI.Button(new Rect((float)Screen.width * 0.3f, (float)Screen.height * 0.8f, (float)Screen.width * 0.1f, (float)Screen.width * 0.1f), texMusicOff, guiSkin.customStyles[0]))
+			else if (GUI.Button(new Rect(Screen.width * 0.3f, Screen.height * 0.8f, Screen.width * 0.1f, Screen.width * 0.1f), texMusicOff, guiSkin.customStyles[0]))
 			{
 				GetComponent<AudioSource>().PlayOneShot(clicksound);
 				PlayerPrefs.SetString("MusicOn", "True");
 				PlayerPrefs.Save();
 				GetComponent<AudioSource>().Play();
 			}
-			if (GUI.Button(new Rect((float)Screen.width * 0.03f, (float)Screen.height * 0.76f, (float)Screen.width * 0.13f, (float)Screen.width * 0.13f), string.Empty, guiSkin.customStyles[2]))
+			if (GUI.Button(new Rect(Screen.width * 0.03f, Screen.height * 0.76f, Screen.width * 0.13f, Screen.width * 0.13f), string.Empty, guiSkin.customStyles[2]))
 			{
 				GetComponent<AudioSource>().PlayOneShot(clicksound);
 				Status = "control";
 			}
-			if (GUI.Button(new Rect((float)Screen.width * 0.45f, (float)Screen.height * 0.8f, (float)Screen.width * 0.1f, (float)Screen.width * 0.1f), string.Empty, guiSkin.customStyles[3]))
+			if (GUI.Button(new Rect(Screen.width * 0.45f, Screen.height * 0.8f, Screen.width * 0.1f, Screen.width * 0.1f), string.Empty, guiSkin.customStyles[3]))
 			{
 				GetComponent<AudioSource>().PlayOneShot(clicksound);
 			}
-			if (GUI.Button(new Rect((float)Screen.width * 0.6f, (float)Screen.height * 0.8f, (float)Screen.width * 0.1f, (float)Screen.width * 0.1f), string.Empty, guiSkin.customStyles[4]))
+			if (GUI.Button(new Rect(Screen.width * 0.6f, Screen.height * 0.8f, Screen.width * 0.1f, Screen.width * 0.1f), string.Empty, guiSkin.customStyles[4]))
 			{
 				GetComponent<AudioSource>().PlayOneShot(clicksound);
 				Application.OpenURL("https://play.google.com/store/apps/developer?id=Example+Studio");
@@ -171,13 +171,13 @@ public class MainMenuOld : MonoBehaviour
 		// is drawn in the same frame.
 		if (Status == "control")
 		{
-			GUI.DrawTexture(new Rect((float)Screen.width * 0.25f, (float)Screen.height * 0.1f, (float)Screen.width * 0.5f, (float)Screen.height * 0.25f), settingsMenuTittle);
-			if (GUI.Button(new Rect((float)Screen.width * 0.04f, (float)Screen.height * 0.87f, (float)Screen.width * 0.125f, (float)Screen.height * 0.125f), texBack, guiSkin.customStyles[0]))
+			GUI.DrawTexture(new Rect(Screen.width * 0.25f, Screen.height * 0.1f, Screen.width * 0.5f, Screen.height * 0.25f), settingsMenuTittle);
+			if (GUI.Button(new Rect(Screen.width * 0.04f, Screen.height * 0.87f, Screen.width * 0.125f, Screen.height * 0.125f), texBack, guiSkin.customStyles[0]))
 			{
 				GetComponent<AudioSource>().PlayOneShot(clicksound);
 				Status = "mainmenu";
 			}
-			if (GUI.Button(new Rect((float)Screen.width * 0.8f, (float)Screen.height * 0.87f, (float)Screen.width * 0.125f, (float)Screen.height * 0.125f), help, guiSkin.customStyles[0]))
+			if (GUI.Button(new Rect(Screen.width * 0.8f, Screen.height * 0.87f, Screen.width * 0.125f, Screen.height * 0.125f), help, guiSkin.customStyles[0]))
 			{
 				GetComponent<AudioSource>().PlayOneShot(clicksound);
 				Status = "help";
@@ -186,13 +186,13 @@ public class MainMenuOld : MonoBehaviour
 			// same value.
 			if (PlayerPrefs.GetString("TurnControl") == "steering")
 			{
-				if (GUI.Button(new Rect((float)Screen.width * 0.05f, (float)Screen.height * 0.4f, (float)Screen.width * 0.4f, (float)Screen.height * 0.4f), controlSimpleSelected, guiSkin.customStyles[0]))
+				if (GUI.Button(new Rect(Screen.width * 0.05f, Screen.height * 0.4f, Screen.width * 0.4f, Screen.height * 0.4f), controlSimpleSelected, guiSkin.customStyles[0]))
 				{
 					GetComponent<AudioSource>().PlayOneShot(clicksound);
 					PlayerPrefs.SetString("TurnControl", "steering");
 					PlayerPrefs.Save();
 				}
-				if (GUI.Button(new Rect((float)Screen.width * 0.5f, (float)Screen.height * 0.4f, (float)Screen.width * 0.4f, (float)Screen.height * 0.4f), controlTilt, guiSkin.customStyles[0]))
+				if (GUI.Button(new Rect(Screen.width * 0.5f, Screen.height * 0.4f, Screen.width * 0.4f, Screen.height * 0.4f), controlTilt, guiSkin.customStyles[0]))
 				{
 					GetComponent<AudioSource>().PlayOneShot(clicksound);
 					PlayerPrefs.SetString("TurnControl", "accelometer");
@@ -201,13 +201,13 @@ public class MainMenuOld : MonoBehaviour
 			}
 			else
 			{
-				if (GUI.Button(new Rect((float)Screen.width * 0.05f, (float)Screen.height * 0.4f, (float)Screen.width * 0.4f, (float)Screen.height * 0.4f), controlSimple, guiSkin.customStyles[0]))
+				if (GUI.Button(new Rect(Screen.width * 0.05f, Screen.height * 0.4f, Screen.width * 0.4f, Screen.height * 0.4f), controlSimple, guiSkin.customStyles[0]))
 				{
 					GetComponent<AudioSource>().PlayOneShot(clicksound);
 					PlayerPrefs.SetString("TurnControl", "steering");
 					PlayerPrefs.Save();
 				}
-				if (GUI.Button(new Rect((float)Screen.width * 0.5f, (float)Screen.height * 0.4f, (float)Screen.width * 0.4f, (float)Screen.height * 0.4f), controlTiltSelected, guiSkin.customStyles[0]))
+				if (GUI.Button(new Rect(Screen.width * 0.5f, Screen.height * 0.4f, Screen.width * 0.4f, Screen.height * 0.4f), controlTiltSelected, guiSkin.customStyles[0]))
 				{
 					GetComponent<AudioSource>().PlayOneShot(clicksound);
 					PlayerPrefs.SetString("TurnControl", "accelometer");
@@ -217,8 +217,8 @@ public class MainMenuOld : MonoBehaviour
 		}
 		if (Status == "help")
 		{
-			GUI.DrawTexture(new Rect((float)Screen.width * 0f, (float)Screen.height * 0f, (float)Screen.width, (float)Screen.height), HelpBG);
-			if (GUI.Button(new Rect((float)Screen.width * 0.04f, (float)Screen.height * 0.87f, (float)Screen.width * 0.125f, (float)Screen.height * 0.125f), texBack, guiSkin.customStyles[0]))
+			GUI.DrawTexture(new Rect(Screen.width * 0f, Screen.height * 0f, Screen.width, Screen.height), HelpBG);
+			if (GUI.Button(new Rect(Screen.width * 0.04f, Screen.height * 0.87f, Screen.width * 0.125f, Screen.height * 0.125f), texBack, guiSkin.customStyles[0]))
 			{
 				GetComponent<AudioSource>().PlayOneShot(clicksound);
 				Status = "control";
@@ -226,14 +226,14 @@ public class MainMenuOld : MonoBehaviour
 		}
 		if (Status == "exit")
 		{
-			GUI.DrawTexture(new Rect((float)Screen.width * 0.2f, (float)Screen.height * 0.2f, (float)Screen.width * 0.6f, (float)Screen.height * 0.6f), ExitDialog);
-			if (GUI.Button(new Rect((float)Screen.width * 0.3f, (float)Screen.height * 0.45f, (float)Screen.width * 0.125f, (float)Screen.width * 0.125f), string.Empty, guiSkin.customStyles[7]))
+			GUI.DrawTexture(new Rect(Screen.width * 0.2f, Screen.height * 0.2f, Screen.width * 0.6f, Screen.height * 0.6f), ExitDialog);
+			if (GUI.Button(new Rect(Screen.width * 0.3f, Screen.height * 0.45f, Screen.width * 0.125f, Screen.width * 0.125f), string.Empty, guiSkin.customStyles[7]))
 			{
 				GetComponent<AudioSource>().PlayOneShot(clicksound);
 				Status = "loading";
 				Application.Quit();
 			}
-			if (GUI.Button(new Rect((float)Screen.width * 0.57f, (float)Screen.height * 0.45f, (float)Screen.width * 0.125f, (float)Screen.width * 0.125f), string.Empty, guiSkin.customStyles[8]))
+			if (GUI.Button(new Rect(Screen.width * 0.57f, Screen.height * 0.45f, Screen.width * 0.125f, Screen.width * 0.125f), string.Empty, guiSkin.customStyles[8]))
 			{
 				GetComponent<AudioSource>().PlayOneShot(clicksound);
 				Status = "mainmenu";
