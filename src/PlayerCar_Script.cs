@@ -19,9 +19,9 @@ public class PlayerCar_Script : MonoBehaviour
 	
 	private AudioClip picksound;
 	
-	private AudioClip cardemagesound;
+	private AudioClip cardamagesound;
 	
-	private AudioClip TimeAlart;
+	private AudioClip TimeAlert;
 
 	//----Variables for timer-----
 
@@ -41,11 +41,11 @@ public class PlayerCar_Script : MonoBehaviour
 
 	private float roundedRestSecond;
 
-	private float temp;
+	private float lastUpdateTime;
 
-	private float PauseStrt;
+	private float PauseStart;
 	
-	private float PauseEnd;
+	private float PauseTotal;
 	
 	public GUISkin mySkin;
 	
@@ -75,7 +75,7 @@ public class PlayerCar_Script : MonoBehaviour
 
 	public GameObject[] pizzaa;
 	
-	private int LevelName;
+	private int LevelNumber;
 	
 	private double time;
 	
@@ -99,22 +99,22 @@ public class PlayerCar_Script : MonoBehaviour
 		PlayerPrefs.SetInt("ads_go_gc", 0);
 
 		PlayerPrefs.Save();
-		LevelName = PlayerPrefs.GetInt("levelNo");
+		LevelNumber = PlayerPrefs.GetInt("levelNo");
 
 		// Any level number outside 1 to 6 leaves countDownSeconds at 0.
-		if (LevelName == 1)
+		if (LevelNumber == 1)
 			countDownSeconds = 90;
 
-		else if (LevelName == 2)
+		else if (LevelNumber == 2)
 			countDownSeconds = 80;
 
-		else if (LevelName == 3)
+		else if (LevelNumber == 3)
 			countDownSeconds = 70;
-		else if (LevelName == 4)
+		else if (LevelNumber == 4)
 			countDownSeconds = 90;
-		else if (LevelName == 5)
+		else if (LevelNumber == 5)
 			countDownSeconds = 90;
-		else if (LevelName == 6)
+		else if (LevelNumber == 6)
 			countDownSeconds = 300;
 		// Food stays hidden until the countdown reaches countDownSeconds - 8. For a 90 s level
 		// that is 82 s left.
@@ -126,9 +126,9 @@ public class PlayerCar_Script : MonoBehaviour
 
 		picksound = (AudioClip)Resources.Load("coin");
 
-		cardemagesound = (AudioClip)Resources.Load("Crash");
+		cardamagesound = (AudioClip)Resources.Load("Crash");
 
-		TimeAlart = (AudioClip)Resources.Load("TickTock");
+		TimeAlert = (AudioClip)Resources.Load("TickTock");
 
 		
 
@@ -177,10 +177,10 @@ public class PlayerCar_Script : MonoBehaviour
 			// call TimeScaleToZero() function after 1 second
 			Invoke("TimeScaleToZero", 1);
 
-			PauseStrt = Time.time;
+			PauseStart = Time.time;
 		}
 
-		temp = Time.time;
+		lastUpdateTime = Time.time;
 
 	}
 
@@ -193,7 +193,7 @@ public class PlayerCar_Script : MonoBehaviour
 
 		else
 
-			guiTime = Time.time - temp;
+			guiTime = Time.time - lastUpdateTime;
 
 		if (GUI.Button(new Rect(Screen.width*0.83f, Screen.height*0.01f, Screen.height*0.25f, Screen.height*0.083f),"Pause ",mySkin.customStyles[1]) && !isPause && !gameOver && !gameWin)
 
@@ -214,7 +214,7 @@ public class PlayerCar_Script : MonoBehaviour
 
 
 
-			PauseStrt = Time.time;
+			PauseStart = Time.time;
 		}
 
 		GUI.skin = mySkin;
@@ -234,7 +234,7 @@ public class PlayerCar_Script : MonoBehaviour
 		GUI.Label(new Rect(Screen.width*0.83f, Screen.height*0.17f, Screen.height*0.25f, Screen.height*0.083f), string.Format("{0:00}:{1:00}", displayMinutes, displaySeconds),mySkin.customStyles[0]); 
 
 
-		GUI.Label(new Rect(Screen.width * 0.33f , Screen.height * 0.88f ,  Screen.width*0.15f , Screen.height*0.11f), "Level "+LevelName ,mySkin.customStyles[10]);
+		GUI.Label(new Rect(Screen.width * 0.33f , Screen.height * 0.88f ,  Screen.width*0.15f , Screen.height*0.11f), "Level "+LevelNumber ,mySkin.customStyles[10]);
 
 		GUI.Label(new Rect(Screen.width * 0.525f , Screen.height * 0.88f ,  Screen.width*0.15f , Screen.height*0.11f),(CurrentSpeed*2) + " Km/h" ,mySkin.customStyles[10]);
 
@@ -257,10 +257,10 @@ public class PlayerCar_Script : MonoBehaviour
 
 				Time.timeScale = 1;
 
-				// PauseEnd adds up the time spent paused and is added back into restSeconds.
+				// PauseTotal adds up the time spent paused and is added back into restSeconds.
 				// Time.time stops once timeScale is 0, so each pause adds only about the 1 s
 				// before the freeze.
-				PauseEnd = Time.time - PauseStrt + PauseEnd;
+				PauseTotal = Time.time - PauseStart + PauseTotal;
 
 				PlayerPrefs.SetInt("hideMediumBannerAndInilize", 1);
 				PlayerPrefs.Save();
@@ -435,7 +435,7 @@ public class PlayerCar_Script : MonoBehaviour
 
 		//--------------Countdown Timer--------------
 
-		restSeconds = countDownSeconds - guiTime + PauseEnd;
+		restSeconds = countDownSeconds - guiTime + PauseTotal;
 
 
 		// Rounds up so the clock shows 1 until the last fraction of a second is gone. For example,
@@ -455,7 +455,7 @@ public class PlayerCar_Script : MonoBehaviour
 		// Plays the tick-tock during the last 5 seconds and resets the one-second spacing counter.
 		if (roundedRestSeconds >= 1 && roundedRestSeconds <= 5 && time > 1f && !isPause)
 		{
-			GetComponent<AudioSource>().PlayOneShot(TimeAlart);
+			GetComponent<AudioSource>().PlayOneShot(TimeAlert);
 			time = 0;
 
 		}
@@ -509,15 +509,15 @@ public class PlayerCar_Script : MonoBehaviour
 				PlayerPrefs.SetInt("ads_go_gc", 1);
 				PlayerPrefs.Save();
 				once = false;
-				if (PlayerPrefs.GetInt("HighestLevelAchieved") == 1 && LevelName == 1)
+				if (PlayerPrefs.GetInt("HighestLevelAchieved") == 1 && LevelNumber == 1)
 					PlayerPrefs.SetInt("HighestLevelAchieved", 2);
-				else if (PlayerPrefs.GetInt("HighestLevelAchieved") == 2 && LevelName == 2)
+				else if (PlayerPrefs.GetInt("HighestLevelAchieved") == 2 && LevelNumber == 2)
 					PlayerPrefs.SetInt("HighestLevelAchieved", 3);
-				else if (PlayerPrefs.GetInt("HighestLevelAchieved") == 3 && LevelName == 3)
+				else if (PlayerPrefs.GetInt("HighestLevelAchieved") == 3 && LevelNumber == 3)
 					PlayerPrefs.SetInt("HighestLevelAchieved", 4);
-				else if (PlayerPrefs.GetInt("HighestLevelAchieved") == 4 && LevelName == 4)
+				else if (PlayerPrefs.GetInt("HighestLevelAchieved") == 4 && LevelNumber == 4)
 					PlayerPrefs.SetInt("HighestLevelAchieved", 5);
-				else if (PlayerPrefs.GetInt("HighestLevelAchieved") == 5 && LevelName == 5)
+				else if (PlayerPrefs.GetInt("HighestLevelAchieved") == 5 && LevelNumber == 5)
 					PlayerPrefs.SetInt("HighestLevelAchieved", 6);
 			}
 		}
@@ -577,7 +577,7 @@ public class PlayerCar_Script : MonoBehaviour
 
 				Handheld.Vibrate();
 
-				GetComponent<AudioSource>().PlayOneShot(cardemagesound);
+				GetComponent<AudioSource>().PlayOneShot(cardamagesound);
 
 
 				if (chance == 5)
