@@ -38,7 +38,7 @@ public class LevelsScript : MonoBehaviour {
 	/// </summary>
 	private Vector2 pos;
 	private Vector2 size;
-	private bool ProgressTime=false;
+	private bool ProgressDone=false;
 	private int levelNumber;
 	public virtual void Start () {
 		// Both flags go back to 0 each time this screen opens; picking a level sets Intetial_ads
@@ -115,10 +115,10 @@ public class LevelsScript : MonoBehaviour {
 				// 1.0035). That is about 3.7 s at 60 FPS.
 				progress=progress+0.0045f;
 			}
-			if( progress > 1 && ProgressTime ==false)
+			if( progress > 1 && ProgressDone ==false)
 			{
 				// The flag makes the scene load and the save happen only once.
-				ProgressTime =true;
+				ProgressDone =true;
 				// The level number is saved before scene 1 loads, so that scene can read it back.
 				PlayerPrefs.SetInt ("levelNo",levelNumber);
 				PlayerPrefs.Save (); 

@@ -22,7 +22,7 @@ public class MainMenuOld : MonoBehaviour
 
 	private Vector2 size;
 
-	private bool ProgressTime;
+	private bool ProgressDone;
 
 	private string Status;
 
@@ -105,12 +105,12 @@ public class MainMenuOld : MonoBehaviour
 			// exceeds 1.
 			GUI.DrawTexture(new Rect(pos.x, pos.y, size.x * Mathf.Clamp01(progress), size.y), progressBarFull);
 		}
-		// Progress passes 1 about ten seconds after the game started. The ProgressTime latch makes
+		// Progress passes 1 about ten seconds after the game started. The ProgressDone latch makes
 		// this switch happen only once, so later screens are not forced back to the main menu.
-		if (progress > 1f && !ProgressTime)
+		if (progress > 1f && !ProgressDone)
 		{
 			Status = "mainmenu";
-			ProgressTime = true;
+			ProgressDone = true;
 		}
 		// Set after the loading screen, so that screen draws with whatever skin was active before.
 		GUI.skin = guiSkin;
