@@ -18,11 +18,8 @@ public class SM_animRandomizer : MonoBehaviour
 	/// </summary>
 	public virtual void Start()
 	{
-		//Random list id selected by first rounding a random value between 0 to the array length
-		float tmpInt = Mathf.Round(UnityEngine.Random.Range(0, animList.Length));
-		
-		//Passing the value to the actualAnim variable
-		actualAnim = animList[(int)tmpInt];
+		//Random list id between 0 and the array length, passed to the actualAnim variable
+		actualAnim = animList[UnityEngine.Random.Range(0, animList.Length)];
 
 		//Playing the animation
 		GetComponent<Animation>().Play(actualAnim.name);

@@ -77,7 +77,6 @@ namespace UnityEngine
 		public static float Max(float a, float b) => Math.Max(a, b);
 		public static float Abs(float f) => Math.Abs(f);
 		public static float Clamp01(float f) => Math.Clamp(f, 0f, 1f);
-		public static float Round(float f) => MathF.Round(f);
 		public static int CeilToInt(float f) => (int)MathF.Ceiling(f);
 		public static int FloorToInt(float f) => (int)MathF.Floor(f);
 	}
