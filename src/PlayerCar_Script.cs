@@ -15,7 +15,7 @@ public class PlayerCar_Script : MonoBehaviour
 	
 	private bool UpdateFoodItem = true;
 	
-	private bool foodActive = true;
+	private bool foodHidden = true;
 	
 	private AudioClip picksound;
 	
@@ -479,11 +479,11 @@ public class PlayerCar_Script : MonoBehaviour
 		}
 
 		// Fires once, when the countdown first shows 8 seconds gone.
-		if (roundedRestSeconds == (countDownSeconds - 8) && foodActive)
+		if (roundedRestSeconds == (countDownSeconds - 8) && foodHidden)
 		{
 			for (int i = 0; i < pizzaa.Length; i++)
 				pizzaa[i].SetActive(true);
-			foodActive = false;
+			foodHidden = false;
 		}
 
 	}
